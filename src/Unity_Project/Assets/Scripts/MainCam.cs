@@ -20,8 +20,7 @@ public class MainCam : MonoBehaviour {
 	}
 
 	void OnDisable() {
-		int temp = PlayerPrefs.GetInt("HighScore");
-		if ((int)playerScore > temp) {
+		if ((int)playerScore > PlayerPrefs.GetInt("HighScore")) {
 			PlayerPrefs.SetInt("HighScore", (int)playerScore);
 		}
 		PlayerPrefs.SetInt("Score", (int)playerScore);
