@@ -64,9 +64,6 @@ public class Pica : MonoBehaviour {
 		if (!dragging) { 
 			for (int i = 0; i < Input.touchCount; i++) {
 				Touch touch = Input.GetTouch(i);
-				Vector2 pos = touch.position;
-					pos.y = Screen.height - pos.y;
-
 				if (touch.phase == TouchPhase.Began) {
 					lastPos = Input.mousePosition;
 				} else if (touch.phase == TouchPhase.Stationary) {
